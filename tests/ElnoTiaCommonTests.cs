@@ -10,23 +10,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class ElnoTiaCommonTests : IDisposable
+    public class ElnoTiaCommonTests : TempDirectoryTest
     {
-        private readonly string dir_ = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-
-        public void Dispose()
-        {
-            Directory.Delete(dir_, true);
-        }
-
-        private string Write(string name, string text)
-        {
-            string path = Path.Combine(dir_, name);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, text);
-            return path;
-        }
-
         [Fact]
         public void BackupFiles_CopiesTopLevelFilesAndOverwritesOlderCopy()
         {

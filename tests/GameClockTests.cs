@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -13,15 +12,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class GameClockTests : IDisposable
+    public class GameClockTests : TempDirectoryTest
     {
-        private readonly string dir_ = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-
-        public void Dispose()
-        {
-            Directory.Delete(dir_, true);
-        }
-
         [Fact]
         public void UDP_HoldsDatagramCallsHandlerAndLogsTick()
         {
@@ -47,8 +39,7 @@ namespace Tests
         [Fact]
         public void XMLValue_ReadsChangesAndAddsNodes_AndLeavesMissingFileAlone()
         {
-            string file = Path.Combine(dir_, "settings.xml");
-            File.WriteAllText(file, "<root><port>1</port></root>");
+            string file = Write("settings.xml", "<root><port>1</port></root>");
 
             Assert.Equal("1", Utils.GetXMLValue(file, "/root/port"));
             Utils.SetXMLValue(file, "/root/port", "2");
@@ -66,11 +57,7 @@ namespace Tests
         [Fact]
         public void AddFilesToZipFromMemory_ZipsExistingFilesOnly()
         {
-            string a = Path.Combine(dir_, "a.txt"), b = Path.Combine(dir_, "b.txt");
-            File.WriteAllText(a, "alpha");
-            File.WriteAllText(b, "beta");
-
-            byte[] zip = Utils.AddFilesToZipFromMemory(new[] { a, Path.Combine(dir_, "none.txt"), b });
+            byte[] zip = Utils.AddFilesToZipFromMemory(new[] { Write("a.txt", "alpha"), Path.Combine(dir_, "none.txt"), Write("b.txt", "beta") });
 
             using (var archive = new ZipArchive(new MemoryStream(zip)))
             {
