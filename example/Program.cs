@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using ElnoTia.Common;
 using PortalServiceContract;
 using StatEntry_GameClock;
 
@@ -79,7 +78,7 @@ namespace Example
             if (device != null)
                 Console.WriteLine("StadiumDevice: {0} {1} {2}", device.DeviceToken, device.AppFunction, device.DeviceStatus);
             Console.WriteLine(new Game());
-            foreach (GameServer server in response.GameServers ?? new System.Collections.Generic.List<GameServer>())
+            foreach (GameServer server in response.GameServers ?? Enumerable.Empty<GameServer>())
                 Console.WriteLine("{0} [{1}]", server, server.Host);
         }
     }
