@@ -65,8 +65,13 @@ namespace ElnoTia.Common {
 			try {
 				logger.Debug("AppRunning {0}", exeName);
 				foreach (Process clsProcess in Process.GetProcesses())
-					if (clsProcess.ProcessName.ToLower() == exeName)
-						return true;
+					try {
+						if (clsProcess.ProcessName.ToLower() == exeName)
+							return true;
+					}
+					catch (InvalidOperationException) {
+						// Exited since GetProcesses: Mono reads the name only here.
+					}
 				return false;
 			}
 			catch (Exception ex) { 
