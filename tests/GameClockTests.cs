@@ -39,7 +39,7 @@ namespace Tests
         [Fact]
         public void XMLValue_ReadsChangesAndAddsNodes_AndLeavesMissingFileAlone()
         {
-            string file = Write("settings.xml", "<root><port>1</port></root>");
+            string file = Write("settings.xml", "<root><port>1</port><net /></root>");
 
             Assert.Equal("1", Utils.GetXMLValue(file, "/root/port"));
             Utils.SetXMLValue(file, "/root/port", "2");
@@ -47,6 +47,8 @@ namespace Tests
             Assert.Equal("", Utils.GetXMLValue(file, "/root/host"));
             Utils.SetXMLValue(file, "/root/host", "localhost");
             Assert.Equal("localhost", Utils.GetXMLValue(file, "/root/host"));
+            Utils.SetXMLValue(file, "/root/net/host", "127.0.0.1");
+            Assert.Equal("127.0.0.1", Utils.GetXMLValue(file, "/root/net/host"));
 
             string missing = Path.Combine(dir_, "missing.xml");
             Assert.Equal("", Utils.GetXMLValue(missing, "/root/port"));

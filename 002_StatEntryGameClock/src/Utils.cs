@@ -47,7 +47,10 @@ namespace StatEntry_GameClock
                     XmlNode newNode = doc.CreateNode("element", nodes[nodes.Length - 1], "");
                     newNode.InnerText = value;
                     XmlElement root = doc.DocumentElement;
-                    root.AppendChild(newNode);
+                    // The new node goes under its parent path, or under the root where that is missing.
+                    int last = nodePath.LastIndexOf('/');
+                    XmlElement parent = (last > 0 ? doc.SelectSingleNode(nodePath.Substring(0, last)) : null) as XmlElement;
+                    (parent ?? root).AppendChild(newNode);
                 }
                 else
                 {
