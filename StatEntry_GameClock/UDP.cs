@@ -112,15 +112,9 @@ namespace StatEntry_GameClock
         {
             if (disposing)
             {
-                try
-                {
-                    shouldRun = false;
-                    threadReceive_.Abort();
-                    clientReceive_.Close();
-                }
-                finally
-                {
-                }
+                shouldRun = false;
+                threadReceive_.Abort();
+                clientReceive_.Close();
             }
         }
 
